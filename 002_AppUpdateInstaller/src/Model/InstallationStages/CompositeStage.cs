@@ -19,7 +19,7 @@ namespace AppUpdateInstaller.Model.InstallationStages
         /// The sequence is copied into a linked list, so later changes to the caller's collection
         /// have no effect. An empty sequence is allowed and makes every operation a no-op.
         /// </summary>
-        public CompositeStage(IEnumerable<IInstallationStage> argStages)
+        public CompositeStage(params IInstallationStage[] argStages)
         {
             if (argStages == null)
             {

@@ -18,7 +18,7 @@ namespace AppUpdateInstaller.Model.InstallationStages
         private String[] filesToKeep;
 
         public KeepNecessaryDataStage(String argArchiveLocation, String argBinariesFolderPath, IProcessManager argProcessManager,
-            IFileSystemContentProvider argFileSystemContentProvider, Action argShutdownLogic, String[] argFilesToKeep)
+            IFileSystemContentProvider argFileSystemContentProvider, Action argShutdownLogic, params String[] argFilesToKeep)
             : base(argProcessManager, argFileSystemContentProvider, argShutdownLogic)
         {
             if (!FileSystemContentProvider.FileExists(argArchiveLocation))
