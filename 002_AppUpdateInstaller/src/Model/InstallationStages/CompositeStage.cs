@@ -26,6 +26,22 @@ namespace AppUpdateInstaller.Model.InstallationStages
                 throw new ArgumentNullException(nameof(argStages));
             }
             stages = new LinkedList<IInstallationStage>(argStages);
+            foreach (IInstallationStage stage in stages)
+            {
+                stage.ProgressChanged += OnStageProgressChanged;
+            }
+        }
+
+        /// <summary>
+        /// Hands a child's progress on as the composite's own.
+        /// </summary>
+        private void OnStageProgressChanged(IInstallationStage argSender, InstallationStageProgressEventArgs argEA)
+        {
+            InstallationStageProgressEventHandler handler = ProgressChanged;
+            if (handler != null)
+            {
+                handler(this, argEA);
+            }
         }
 
         public void Run()

@@ -78,9 +78,9 @@ namespace AppUpdateInstaller.Model.InstallationStages
             // This assumes the package contains an executable with the same name as the running
             // assembly, at the root of the archive.
             String installerLocation = Path.Combine(updateFolder, Assembly.GetExecutingAssembly().GetName().Name + ".exe");
-            // Argument order is mode, binaries folder, update folder. Paths are not quoted, so a
-            // path that contains spaces splits into several arguments.
-            using (var process = this.ProcessManager.StartProcess(installerLocation, StringUtilities.Format("{0} {1} {2}",
+            // Argument order is mode, binaries folder, update folder. Paths are quoted, so a path
+            // that contains spaces stays one argument.
+            using (var process = this.ProcessManager.StartProcess(installerLocation, StringUtilities.Format("{0} \"{1}\" \"{2}\"",
                     InstallerMode.UpdateBinaries.ToString(), binariesFolder, updateFolder))) 
             {
                 // Waiting until the new installer is idle ensures it is up before this process

@@ -47,6 +47,7 @@ namespace AppUpdateInstaller.Model.InstallationStages
             {
                 Status = "Extracting update package..."
             });
+            FileSystemContentProvider.CreateDirectory(updateFolder);
             // Each file keeps only its file name, so two entries with the same name from different
             // folders overwrite each other, with the last one winning. An empty list copies
             // nothing.

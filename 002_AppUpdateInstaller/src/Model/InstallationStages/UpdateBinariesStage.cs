@@ -75,9 +75,9 @@ namespace AppUpdateInstaller.Model.InstallationStages
             string assemblyLocation = Path.Combine(binariesFolder, Assembly.GetExecutingAssembly().GetName().Name + ".exe");
 
             // The arguments follow the layout the factory parses: mode name first, then the update
-            // folder, then the binaries folder. A path containing spaces would split into extra
-            // arguments, because the values are joined with plain spaces.
-            var process = ProcessManager.StartProcess(assemblyLocation, StringUtilities.Format("{0} {1} {2}", InstallerMode.CleanupUpdateBinaries.ToString(), updateFolder, binariesFolder));
+            // folder, then the binaries folder. The paths are quoted, so a path containing spaces
+            // stays one argument.
+            var process = ProcessManager.StartProcess(assemblyLocation, StringUtilities.Format("{0} \"{1}\" \"{2}\"", InstallerMode.CleanupUpdateBinaries.ToString(), updateFolder, binariesFolder));
 
             using (process)
             {
