@@ -74,6 +74,7 @@ namespace AppUpdateInstaller.ViewModel
             this.installationProcess.StageStarting += this.OnInstallationProcess_StageStarting;
             this.installationProcess.StageFinished += this.OnInstallationProcess_StageFinished;
             this.installationProcess.InstallationFailure += this.OnInstallationProcess_InstallationFailure;
+            this.installationProcess.ProgressChange += this.OnInstallationProcess_ProgressChange;
 
             this.finishInstallationCommand = new Lazy<ICommand>(() =>
             {
@@ -104,6 +105,11 @@ namespace AppUpdateInstaller.ViewModel
         {
             InstallationCompleted = true;
             InstallationSucceeded = false;
+        }
+
+        private void OnInstallationProcess_ProgressChange(InstallationProcess argSender, InstallationProgressEventArgs argEA)
+        {
+            Status = argEA.Status;
         }
         #endregion
 
