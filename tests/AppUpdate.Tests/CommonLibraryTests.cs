@@ -12,9 +12,9 @@ namespace AppUpdate.Tests
     public class CommonLibraryTests
     {
         [Fact]
-        public void FormatEscapesTheBracesOfItsArguments()
+        public void FormatKeepsTheBracesOfItsArguments()
         {
-            Assert.Equal("Invalid argument: 'a{{b}}'", StringUtilities.Format("Invalid argument: '{0}'", "a{b}"));
+            Assert.Equal("Invalid argument: 'a{b}'", StringUtilities.Format("Invalid argument: '{0}'", "a{b}"));
         }
 
         [Fact]

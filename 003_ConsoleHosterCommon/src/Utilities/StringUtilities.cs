@@ -6,12 +6,12 @@ namespace ConsoleHoster.Common.Utilities
     public static class StringUtilities
     {
         /// <summary>
-        /// Each argument has its braces doubled before string.Format runs, e.g. "a{b}" becomes
-        /// "a{{b}}"; the format string itself is passed through unchanged.
+        /// The arguments are handed to string.Format as they are: it does not parse them, so a
+        /// brace in an argument, e.g. "a{b}", reaches the output unchanged.
         /// </summary>
         public static string Format(string argFormat, params string[] args)
         {
-            return string.Format(argFormat, EscapeFormatArgs(args));
+            return string.Format(argFormat, args);
         }
 
         /// <summary>
