@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 using ConsoleHoster.Common.Utilities;
 using ConsoleHoster.Common.Utilities.IO;
@@ -79,9 +80,10 @@ namespace AppUpdateInstaller.Model.InstallationStages
             // assembly, at the root of the archive.
             String installerLocation = Path.Combine(updateFolder, Assembly.GetExecutingAssembly().GetName().Name + ".exe");
             // Argument order is mode, binaries folder, update folder. Paths are quoted, so a path
-            // that contains spaces stays one argument.
+            // that contains spaces stays one argument; the binaries folder's trailing backslashes
+            // are doubled, so that they do not escape its closing quote.
             using (var process = this.ProcessManager.StartProcess(installerLocation, StringUtilities.Format("{0} \"{1}\" \"{2}\"",
-                    InstallerMode.UpdateBinaries.ToString(), binariesFolder, updateFolder))) 
+                    InstallerMode.UpdateBinaries.ToString(), Regex.Replace(binariesFolder, @"(\\+)$", "$1$1"), updateFolder))) 
             {
                 // Waiting until the new installer is idle ensures it is up before this process
                 // runs its shutdown action.

@@ -3,6 +3,7 @@ using ConsoleHoster.Common.Utilities.IO;
 using System;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace AppUpdateInstaller.Model.InstallationStages
 {
@@ -76,8 +77,9 @@ namespace AppUpdateInstaller.Model.InstallationStages
 
             // The arguments follow the layout the factory parses: mode name first, then the update
             // folder, then the binaries folder. The paths are quoted, so a path containing spaces
-            // stays one argument.
-            var process = ProcessManager.StartProcess(assemblyLocation, StringUtilities.Format("{0} \"{1}\" \"{2}\"", InstallerMode.CleanupUpdateBinaries.ToString(), updateFolder, binariesFolder));
+            // stays one argument; the binaries folder's trailing backslashes are doubled, so that
+            // they do not escape its closing quote.
+            var process = ProcessManager.StartProcess(assemblyLocation, StringUtilities.Format("{0} \"{1}\" \"{2}\"", InstallerMode.CleanupUpdateBinaries.ToString(), updateFolder, Regex.Replace(binariesFolder, @"(\\+)$", "$1$1")));
 
             using (process)
             {
