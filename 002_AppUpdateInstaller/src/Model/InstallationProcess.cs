@@ -100,47 +100,47 @@ namespace AppUpdateInstaller.Model
             }
         }
 
-        private async Task<Boolean> TryRunStageAsync(IInstallationStage tmpStage)
+        private async Task<Boolean> TryRunStageAsync(IInstallationStage argStage)
         {
             Boolean returnValue = false;
-            tmpStage.ProgressChanged += NotifyProgressChange;
+            argStage.ProgressChanged += NotifyProgressChange;
             try
             {
-                logger.LogMessage("Starting installation stage: '{0}'", tmpStage.ToString());
-                await tmpStage.RunAsync();
+                logger.LogMessage("Starting installation stage: '{0}'", argStage.ToString());
+                await argStage.RunAsync();
                 returnValue = true;
             }
             catch (Exception ex)
             {
-                logger.LogError("Installation stage: '{0}' has failed with reason: '{1}'", tmpStage.ToString(), ex.ToString());
+                logger.LogError("Installation stage: '{0}' has failed with reason: '{1}'", argStage.ToString(), ex.ToString());
                 // The failing stage gets its own rollback attempt here, before the earlier stages
                 // are rolled back by the caller.
-                TryRollbackStage(tmpStage);
+                TryRollbackStage(argStage);
             }
             finally
             {
                 // Detaching in finally prevents the process from collecting handlers if a stage is
                 // run again.
-                tmpStage.ProgressChanged -= NotifyProgressChange;
+                argStage.ProgressChanged -= NotifyProgressChange;
             }
             return returnValue;
         }
 
-        private Boolean TryRollbackStage(IInstallationStage tmpStage)
+        private Boolean TryRollbackStage(IInstallationStage argStage)
         {
             Boolean hasRollbackPassed = true;
-            if (tmpStage.SupportsRollback)
+            if (argStage.SupportsRollback)
             {
                 try
                 {
-                    logger.LogWarning("Trying to rollback failed installation stage: {0}", tmpStage.ToString());
-                    tmpStage.RollBack();
+                    logger.LogWarning("Trying to rollback failed installation stage: {0}", argStage.ToString());
+                    argStage.RollBack();
                 }
                 catch (Exception ex)
                 {
                     hasRollbackPassed = false;
                     logger.LogWarning("Rollback of the faild installation stage: '{0}' has failed, with exception: {1}",
-                        tmpStage.ToString(), ex.ToString());
+                        argStage.ToString(), ex.ToString());
                 }
             }
             return hasRollbackPassed;
