@@ -160,7 +160,7 @@ namespace AppUpdateInstaller.Model
                 // For example, with 3 stages and 1 passed, 100 / 3 gives 33. With no stages the
                 // loop never runs, so division by zero cannot occur here.
                 handler(this, new InstallationProgressEventArgs(argStage,
-                    (Int32)(100 * stagesPassed) / stages.Count, null));
+                    (100 * stagesPassed) / stages.Count, null));
             }
         }
 
