@@ -38,9 +38,7 @@ namespace ConsoleHoster.Common.Utilities
             if (!lockAcquired)
             {
                 // The action is not run when the lock cannot be acquired.
-                ApplicationException exc =
-                    new ApplicationException(String.Format(@"Unable to lock the object: '{0}'", argObjectName));
-                throw exc;
+                throw new ApplicationException(String.Format(@"Unable to lock the object: '{0}'", argObjectName));
             }
 
             try
